@@ -574,9 +574,9 @@ namespace H5SDK.Connection
                     {
                         values[num4].AmountDiff = Convert.ToInt32((long)(values[num4].EntrustAmount - PreFiveInfos[num4].EntrustAmount));
                     }
-                    // PriceDiff is taken only for the best level. That is index 0 for bids and
-                    // index 4 for reversed offers, and index 4 assumes five offer rows.
-                    if ((((tag == 0) && (num4 == 4)) || ((tag == 1) && (num4 == 0))))
+                    // PriceDiff is taken only for the best level. That is index 0 for bids, and
+                    // for offers the last row when they are reversed, else index 0.
+                    if ((((tag == 0) && (num4 == (reveseSell ? values.Count - 1 : 0))) || ((tag == 1) && (num4 == 0))))
                     {
                         values[num4].PriceDiff = values[num4].EntrustPx - PreFiveInfos[num4].EntrustPx;
                     }
@@ -909,9 +909,8 @@ namespace H5SDK.Connection
                     {
                         values[num4].AmountDiff = Convert.ToInt32((long)(values[num4].EntrustAmount - PreFiveInfos[num4].EntrustAmount));
                     }
-                    // The best level is at index 4 for reversed offers only when five rows are
-                    // built.
-                    if ((((tag == 0) && (num4 == 4)) || ((tag == 1) && (num4 == 0))))
+                    // The best offer is the last row when offers are reversed, else row 0.
+                    if ((((tag == 0) && (num4 == (reveseSell ? values.Count - 1 : 0))) || ((tag == 1) && (num4 == 0))))
                     {
                         values[num4].PriceDiff = values[num4].EntrustPx - PreFiveInfos[num4].EntrustPx;
                     }
