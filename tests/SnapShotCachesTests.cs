@@ -194,6 +194,10 @@ namespace H5SDK.Connection.Tests
             Caches.copy<EntrustInfo>(Rows(10.06M, 10.07M, 10.08M), 0, reversed, 0M);
             Assert.Equal(new[] { 0M, 0M, 0.01M }, reversed.Select(r => r.PriceDiff));
 
+            var menuReversed = Caches.copy<EntrustInfo>(Rows(10.05M, 10.06M, 10.07M), 0, null);
+            Caches.copy<EntrustInfo>(Rows(10.06M, 10.07M, 10.08M), 0, menuReversed);
+            Assert.Equal(new[] { 0M, 0M, 0.01M }, menuReversed.Select(r => r.PriceDiff));
+
             var inOrder = Caches.copy<EntrustInfo>(Rows(10.05M, 10.06M, 10.07M), 0, null, false, false);
             Caches.copy<EntrustInfo>(Rows(10.06M, 10.07M, 10.08M), 0, inOrder, false, false);
             Assert.Equal(new[] { 0.01M, 0M, 0M }, inOrder.Select(r => r.PriceDiff));
