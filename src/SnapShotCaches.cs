@@ -38,7 +38,7 @@ namespace H5SDK.Connection
             SpotInfoObj = new object();
             FiveInfoObj = new object();
             _Instance = new SnapShotCaches();
-            QuoteService.OninitComplete += new Func<DataTable, bool>(_Instance.InitName);
+            QuoteService.OninitComplete += _Instance.InitName;
 
         }
 
@@ -110,12 +110,7 @@ namespace H5SDK.Connection
         /// </summary>
         public bool GetMarketInitFlag()
         {
-            bool flag = false;
-            if (this.AllsnapshotList.Count > 0)
-            {
-                flag = true;
-            }
-            return flag;
+            return this.AllsnapshotList.Count > 0;
         }
 
         /// <summary>
@@ -228,7 +223,7 @@ namespace H5SDK.Connection
             stock.SellFiveAmount = displayGear >= 5 ? stock.OfferGroup[4].EntrustAmount : 0;
         }
 
-        public Stock copy(Stock stock, Hundsun.Framework.H5Common.SpotData spotdata)
+        public Stock copy(Stock stock, SpotData spotdata)
         {
             // SpotInfoObj serialises snapshot copies. The group copy inside takes FiveInfoObj
             // while this lock is held, so the lock order is SpotInfoObj then FiveInfoObj.
@@ -237,10 +232,6 @@ namespace H5SDK.Connection
                 try
                 {
                     int num = 100;
-                    if (stock.PerLotShare != 0M)//仅用于期权
-                    {
-                        decimal num2 = stock.PerLotShare;
-                    }
                     if (this.disContmarks == null)
                     {
                         this.GetDicCountinuMarket();
@@ -248,7 +239,7 @@ namespace H5SDK.Connection
                     // A stock is treated as suspended when the market code before the first '.' of
                     // HqTypeCode is in disContmarks. For "ABC.X" the code checked is "ABC". Such
                     // stocks take only prices from the snapshot, and every statistic is zeroed.
-                    if ((this.disContmarks != null) && this.disContmarks.Contains(stock.HqTypeCode.Split(new char[] { '.' }).First<string>()))
+                    if ((this.disContmarks != null) && this.disContmarks.Contains(stock.HqTypeCode.Split('.').First()))
                     {
                         stock.LastPx = spotdata.last;
                         stock.OpenPrice = spotdata.open;
@@ -262,7 +253,7 @@ namespace H5SDK.Connection
                         stock.BusinessAmountOut = 0;
                         stock.BusinessBalance = 0;
                         stock.tradeStatus = TradeStatus.停牌;
-                        if ((((stock.LastPx == 0M) || (stock.LastPx == spotdata.last)) || (spotdata.last == 0M)))
+                        if (stock.LastPx == 0M || stock.LastPx == spotdata.last || spotdata.last == 0M)
                         {
                             stock.ChangeCor = 0;
                         }
@@ -328,7 +319,7 @@ namespace H5SDK.Connection
                     // followed by 10.05 gives 1, and 10.05 followed by 10.00 gives -1. A zero on
                     // either side, or no change, gives 0. Moving the LastPx assignment above this
                     // block would make the result always 0.
-                    if ((((stock.LastPx == 0M) || (stock.LastPx == spotdata.last)) || (spotdata.last == 0M)))
+                    if (stock.LastPx == 0M || stock.LastPx == spotdata.last || spotdata.last == 0M)
                     {
                         stock.ChangeCor = 0;
                     }
@@ -422,17 +413,16 @@ namespace H5SDK.Connection
                     fiveInfos.Add(new BidOfferInfo());
                     fiveInfos.Add(new BidOfferInfo());
                 }
-                bool flag = false;
                 // flag is true only for market id 0x2b6b when the browser-market mode is off. It
                 // decides whether "摘" is shown regardless of level.
-                flag = ((GlobalData.marketChangeInfo.currentMarketId == 0x2b6b) && (!GlobalData.marketChangeInfo.bBrowserMarket)) ? true : false;
+                bool flag = (GlobalData.marketChangeInfo.currentMarketId == 0x2b6b) && !GlobalData.marketChangeInfo.bBrowserMarket;
                 int displayGear = EirtConfig.GetDisplayGearCount();//获取列表档位数。
                 // The number of rows is limited by the configured gear. With 5 source levels and a
                 // gear of 3, only levels one to three are produced.
                 int count = Math.Min(fiveInfos.Count, displayGear);
                 for (int num3 = 0; num3 < count; num3++)
                 {
-                    T item = Activator.CreateInstance<T>();
+                    T item = new T();
                     item.EntrustPx = fiveInfos[num3].Price;
                     item.EntrustIndex = num3;
                     item.EntrustAmount = fiveInfos[num3].Amount;
@@ -572,11 +562,11 @@ namespace H5SDK.Connection
                     }
                     else
                     {
-                        values[num4].AmountDiff = Convert.ToInt32((long)(values[num4].EntrustAmount - PreFiveInfos[num4].EntrustAmount));
+                        values[num4].AmountDiff = Convert.ToInt32(values[num4].EntrustAmount - PreFiveInfos[num4].EntrustAmount);
                     }
                     // PriceDiff is taken only for the best level. That is index 0 for bids, and
                     // for offers the last row when they are reversed, else index 0.
-                    if ((((tag == 0) && (num4 == (reveseSell ? values.Count - 1 : 0))) || ((tag == 1) && (num4 == 0))))
+                    if ((tag == 0 && num4 == (reveseSell ? values.Count - 1 : 0)) || (tag == 1 && num4 == 0))
                     {
                         values[num4].PriceDiff = values[num4].EntrustPx - PreFiveInfos[num4].EntrustPx;
                     }
@@ -584,8 +574,7 @@ namespace H5SDK.Connection
             }
             // The previous collection is overwritten with this call's values so the next call
             // diffs against them. Rows beyond the shorter of the two lists are not touched.
-            int num5 = Math.Min(values.Count, PreFiveInfos.Count);
-            for (int num6 = 0; num6 < num5; num6++)
+            for (int num6 = 0; num6 < length; num6++)
             {
                 PreFiveInfos[num6].EntrustStr = values[num6].EntrustStr;
                 PreFiveInfos[num6].AmountDiff = values[num6].AmountDiff;
@@ -644,7 +633,7 @@ namespace H5SDK.Connection
                         continue;
                     }
 
-                    var item = Activator.CreateInstance<T>();
+                    var item = new T();
                     item.EntrustPx = sourceInfos[num3].Price;
                     item.EntrustAmount = sourceInfos[num3].Amount;
                     PreFiveInfos.Add(item);
@@ -662,14 +651,14 @@ namespace H5SDK.Connection
         /// Ticks are inserted at the front, so the last input tick becomes row 0. The perLotShare
         /// argument is not read.
         /// </summary>
-        public ObservableCollection<TransactionInfo> copy(List<Hundsun.Framework.H5Common.Transaction> transactions, decimal perLotShare)
+        public ObservableCollection<TransactionInfo> copy(List<Transaction> transactions, decimal perLotShare)
         {
             ObservableCollection<TransactionInfo> values = new ObservableCollection<TransactionInfo>();
             if (transactions != null)
             {
                 for (int i = 0; i < transactions.Count; i++)
                 {
-                    Hundsun.Framework.H5Common.Transaction transaction = transactions[i];
+                    Transaction transaction = transactions[i];
                     TransactionInfo item = new TransactionInfo();
                     item.BusinessAmount = transaction.businessAmount;
                     item.BusinessDirection = transaction.businessDirection;
@@ -813,7 +802,7 @@ namespace H5SDK.Connection
                 int count = Math.Min(fiveInfos.Count, displayGear);
                 for (int num3 = 0; num3 < count; num3++)
                 {
-                    T item = Activator.CreateInstance<T>();
+                    T item = new T();
                     item.EntrustPx = fiveInfos[num3].Price;
                     item.EntrustIndex = num3;
                     item.EntrustAmount = fiveInfos[num3].Amount;
@@ -907,17 +896,16 @@ namespace H5SDK.Connection
                     }
                     else
                     {
-                        values[num4].AmountDiff = Convert.ToInt32((long)(values[num4].EntrustAmount - PreFiveInfos[num4].EntrustAmount));
+                        values[num4].AmountDiff = Convert.ToInt32(values[num4].EntrustAmount - PreFiveInfos[num4].EntrustAmount);
                     }
                     // The best offer is the last row when offers are reversed, else row 0.
-                    if ((((tag == 0) && (num4 == (reveseSell ? values.Count - 1 : 0))) || ((tag == 1) && (num4 == 0))))
+                    if ((tag == 0 && num4 == (reveseSell ? values.Count - 1 : 0)) || (tag == 1 && num4 == 0))
                     {
                         values[num4].PriceDiff = values[num4].EntrustPx - PreFiveInfos[num4].EntrustPx;
                     }
                 }
             }
-            int num5 = Math.Min(values.Count, PreFiveInfos.Count);
-            for (int num6 = 0; num6 < num5; num6++)
+            for (int num6 = 0; num6 < length; num6++)
             {
                 PreFiveInfos[num6].EntrustStr = values[num6].EntrustStr;
                 PreFiveInfos[num6].AmountDiff = values[num6].AmountDiff;
@@ -936,14 +924,14 @@ namespace H5SDK.Connection
         /// This is the same as the overload taking perLotShare: newest-first order and direction
         /// against the row above.
         /// </summary>
-        public ObservableCollection<TransactionInfo> copy(List<Hundsun.Framework.H5Common.Transaction> transactions)
+        public ObservableCollection<TransactionInfo> copy(List<Transaction> transactions)
         {
             ObservableCollection<TransactionInfo> values = new ObservableCollection<TransactionInfo>();
             if (transactions != null)
             {
                 for (int i = 0; i < transactions.Count; i++)
                 {
-                    Hundsun.Framework.H5Common.Transaction transaction = transactions[i];
+                    Transaction transaction = transactions[i];
                     TransactionInfo item = new TransactionInfo();
                     item.BusinessAmount = transaction.businessAmount;
                     item.BusinessDirection = transaction.businessDirection;
