@@ -19,7 +19,7 @@ namespace H5SDK.Connection
         private ConcurrentDictionary<string, ObservableCollection<Stock>> allsnapshotList = new ConcurrentDictionary<string, ObservableCollection<Stock>>();
         private ConcurrentDictionary<string, ObservableCollection<Stock>> allmarketStockList = new ConcurrentDictionary<string, ObservableCollection<Stock>>();
         private List<MarketInfo> allmarketList = new List<MarketInfo>();
-        private List<string> disContmarks;
+        private List<string> suspendedMarkets;
         private static readonly object FiveInfoObj;
         public List<string> MarketList = new List<string>();
         public ConcurrentDictionary<string, ObservableCollection<Stock>> m_marketStockList = new ConcurrentDictionary<string, ObservableCollection<Stock>>();
@@ -90,16 +90,16 @@ namespace H5SDK.Connection
         /// The suspended-market list is built once from XmlGrobal.marketBelongList and then cached.
         /// ClearData does not reset it, so later changes to that list are not picked up.
         /// </summary>
-        private void GetDicCountinuMarket()
+        private void LoadSuspendedMarkets()
         {
-            if (this.disContmarks == null)
+            if (this.suspendedMarkets == null)
             {
-                this.disContmarks = new List<string>();
+                this.suspendedMarkets = new List<string>();
                 foreach (MarketBelong belong in from q in XmlGrobal.marketBelongList
                                                 where q.MenuID == 0x2b69
                                                 select q)
                 {
-                    this.disContmarks.Add(belong.MarketCode);
+                    this.suspendedMarkets.Add(belong.MarketCode);
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace H5SDK.Connection
         }
 
         /// <summary>
-        /// The null check is needed because the AllstockInfoList setter accepts null. disContmarks
+        /// The null check is needed because the AllstockInfoList setter accepts null. suspendedMarkets
         /// is deliberately kept.
         /// </summary>
         public void ClearData()
@@ -231,15 +231,15 @@ namespace H5SDK.Connection
             {
                 try
                 {
-                    int num = 100;
-                    if (this.disContmarks == null)
+                    int percentScale = 100;
+                    if (this.suspendedMarkets == null)
                     {
-                        this.GetDicCountinuMarket();
+                        this.LoadSuspendedMarkets();
                     }
                     // A stock is treated as suspended when the market code before the first '.' of
-                    // HqTypeCode is in disContmarks. For "ABC.X" the code checked is "ABC". Such
+                    // HqTypeCode is in suspendedMarkets. For "ABC.X" the code checked is "ABC". Such
                     // stocks take only prices from the snapshot, and every statistic is zeroed.
-                    if ((this.disContmarks != null) && this.disContmarks.Contains(stock.HqTypeCode.Split('.').First()))
+                    if ((this.suspendedMarkets != null) && this.suspendedMarkets.Contains(stock.HqTypeCode.Split('.').First()))
                     {
                         stock.LastPx = spotdata.last;
                         stock.OpenPrice = spotdata.open;
@@ -308,7 +308,7 @@ namespace H5SDK.Connection
                     stock.SettleMent = spotdata.SettleMent;
                     // The source value is divided by 100, so an amplitude of 350 becomes 3.5. The
                     // same scaling applies to EntrustRate, PxChangeRate and TurnOverRatio.
-                    stock.Amplitude = spotdata.amplitude / num;
+                    stock.Amplitude = spotdata.amplitude / percentScale;
                     stock.BusinessAmount = spotdata.vol;
                     stock.BusinessAmountIn = spotdata.invol;
                     stock.BusinessAmountOut = spotdata.outvol;
@@ -352,7 +352,7 @@ namespace H5SDK.Connection
                         //手差=返回的买卖差值/手数
                         stock.EntrustDiff = spotdata.orderDiff / sharesPerHand;
                     }
-                    stock.EntrustRate = spotdata.orderPct / num;
+                    stock.EntrustRate = spotdata.orderPct / percentScale;
                     stock.MarketValue = spotdata.marketValue;
                     // The depth groups are updated in place by the two-argument copy, so existing
                     // bound collections keep their identity. The flat Buy/Sell fields are synced
@@ -372,9 +372,9 @@ namespace H5SDK.Connection
                     stock.PrevSettle = spotdata.PrevSettle;
                     stock.PeRate = spotdata.pe;
                     stock.PxChange = spotdata.chg;
-                    stock.PxChangeRate = spotdata.chgPct / num;
+                    stock.PxChangeRate = spotdata.chgPct / percentScale;
                     stock.SharesPerHand = spotdata.sharesPerHand;
-                    stock.TurnOverRatio = spotdata.turnoverRatio / num;
+                    stock.TurnOverRatio = spotdata.turnoverRatio / percentScale;
                     stock.UpPrice = spotdata.uppx;
                     stock.VolRatio = spotdata.volRatio;
                     stock.TradeMins = spotdata.mins;
@@ -413,19 +413,19 @@ namespace H5SDK.Connection
                     fiveInfos.Add(new BidOfferInfo());
                     fiveInfos.Add(new BidOfferInfo());
                 }
-                // flag is true only for market id 0x2b6b when the browser-market mode is off. It
+                // pickOnly is true only for market id 0x2b6b when the browser-market mode is off. It
                 // decides whether "摘" is shown regardless of level.
-                bool flag = (GlobalData.marketChangeInfo.currentMarketId == 0x2b6b) && !GlobalData.marketChangeInfo.bBrowserMarket;
+                bool pickOnly = (GlobalData.marketChangeInfo.currentMarketId == 0x2b6b) && !GlobalData.marketChangeInfo.bBrowserMarket;
                 int displayGear = EirtConfig.GetDisplayGearCount();//获取列表档位数。
                 // The number of rows is limited by the configured gear. With 5 source levels and a
                 // gear of 3, only levels one to three are produced.
                 int count = Math.Min(fiveInfos.Count, displayGear);
-                for (int num3 = 0; num3 < count; num3++)
+                for (int level = 0; level < count; level++)
                 {
                     T item = new T();
-                    item.EntrustPx = fiveInfos[num3].Price;
-                    item.EntrustIndex = num3;
-                    item.EntrustAmount = fiveInfos[num3].Amount;
+                    item.EntrustPx = fiveInfos[level].Price;
+                    item.EntrustIndex = level;
+                    item.EntrustAmount = fiveInfos[level].Amount;
                     item.HangStr = "";
                     // tag 1 builds bid rows in level order. tag 0 builds offer rows, and any other
                     // tag produces no rows.
@@ -436,11 +436,11 @@ namespace H5SDK.Connection
                             item.HangFlag = true;
                             if (GlobalData.marketChangeInfo.currentMarketId == 0x2b68)//期权
                             {
-                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexBuy, num3 + 1);
+                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexBuy, level + 1);
                             }
                             else if (GlobalData.marketChangeInfo.currentMarketId == 0x2b6b)//三板
                             {
-                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexBuy, num3 + 1);
+                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexBuy, level + 1);
                             }
                             //如果委托价为0即“--”，不显示查摘。
                             if (item.EntrustPx == 0M)
@@ -451,14 +451,14 @@ namespace H5SDK.Connection
                             {
                                 if (EirtConfig.PickFlag) //查摘按钮都可以点击的情况
                                 {
-                                    if (flag) //仅显示查摘中的摘
+                                    if (pickOnly) //仅显示查摘中的摘
                                         item.HangStr = "摘";
                                 }
                                 else
                                 {
                                     // Without PickFlag, level one gets "摘" and deeper levels get
                                     // "查".
-                                    if (num3 == 0) //仅买一和卖一显示摘
+                                    if (level == 0) //仅买一和卖一显示摘
                                         item.HangStr = "摘";
                                     else         //其余都显示查
                                         item.HangStr = "查";
@@ -468,8 +468,8 @@ namespace H5SDK.Connection
                         else
                         {
                             item.HangFlag = false;
-                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexBuy, num3 + 1);
-                            if (flag)
+                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexBuy, level + 1);
+                            if (pickOnly)
                             {
                                 item.HangFlag = true;
                                 if (item.EntrustAmount > 0L)
@@ -487,11 +487,11 @@ namespace H5SDK.Connection
                             item.HangFlag = true;
                             if (GlobalData.marketChangeInfo.currentMarketId == 0x2b68)
                             {
-                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexSell, num3 + 1);
+                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexSell, level + 1);
                             }
                             else if (GlobalData.marketChangeInfo.currentMarketId == 0x2b6b)
                             {
-                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexSell, num3 + 1);
+                                item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexSell, level + 1);
                             }
                             //如果委托价为0即“--”，不显示查摘。
                             if (item.EntrustPx == 0M)
@@ -502,12 +502,12 @@ namespace H5SDK.Connection
                             {
                                 if (EirtConfig.PickFlag) //查摘按钮都可以点击的情况
                                 {  
-                                    if (flag) //仅显示查摘中的摘
+                                    if (pickOnly) //仅显示查摘中的摘
                                         item.HangStr = "摘";
                                 }
                                 else
                                 {
-                                    if (num3 == 0) //仅买一和卖一显示摘
+                                    if (level == 0) //仅买一和卖一显示摘
                                         item.HangStr = "摘";
                                     else         //其余都显示查
                                         item.HangStr = "查";
@@ -517,8 +517,8 @@ namespace H5SDK.Connection
                         else
                         {
                             item.HangFlag = false;
-                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexSell, num3 + 1);
-                            if (flag)
+                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexSell, level + 1);
+                            if (pickOnly)
                             {
                                 item.HangFlag = true;
                                 if (item.EntrustAmount > 0L)
@@ -622,20 +622,20 @@ namespace H5SDK.Connection
                 }
 
                 var count = Math.Min(sourceInfos.Count, displayGear);
-                for (var num3 = 0; num3 < count; num3++)
+                for (var level = 0; level < count; level++)
                 {
                     // Existing items are reused and only price and amount are written, so other
                     // fields such as EntrustStr and HangStr keep their earlier values.
-                    if (num3 < PreFiveInfos.Count)
+                    if (level < PreFiveInfos.Count)
                     {
-                        PreFiveInfos[num3].EntrustPx = sourceInfos[num3].Price;
-                        PreFiveInfos[num3].EntrustAmount = sourceInfos[num3].Amount;
+                        PreFiveInfos[level].EntrustPx = sourceInfos[level].Price;
+                        PreFiveInfos[level].EntrustAmount = sourceInfos[level].Amount;
                         continue;
                     }
 
                     var item = new T();
-                    item.EntrustPx = sourceInfos[num3].Price;
-                    item.EntrustAmount = sourceInfos[num3].Amount;
+                    item.EntrustPx = sourceInfos[level].Price;
+                    item.EntrustAmount = sourceInfos[level].Amount;
                     PreFiveInfos.Add(item);
                 }
 
@@ -681,21 +681,21 @@ namespace H5SDK.Connection
                 // 10.00, and the second row gets -1.
                 for (int j = 0; j < values.Count; j++)
                 {
-                    TransactionInfo info2 = values[j];
-                    info2.PriceChgFlag = 0;
+                    TransactionInfo info = values[j];
+                    info.PriceChgFlag = 0;
                     if (j > 0)
                     {
                         if (values[j].HqPrice > values[j - 1].HqPrice)
                         {
-                            info2.PriceChgFlag = 1;
+                            info.PriceChgFlag = 1;
                         }
                         else if (values[j].HqPrice < values[j - 1].HqPrice)
                         {
-                            info2.PriceChgFlag = -1;
+                            info.PriceChgFlag = -1;
                         }
                         else
                         {
-                            info2.PriceChgFlag = 0;
+                            info.PriceChgFlag = 0;
                         }
                     }
                 }
@@ -800,18 +800,18 @@ namespace H5SDK.Connection
                 }
                 var displayGear = GetConfiguredGear();
                 int count = Math.Min(fiveInfos.Count, displayGear);
-                for (int num3 = 0; num3 < count; num3++)
+                for (int level = 0; level < count; level++)
                 {
                     T item = new T();
-                    item.EntrustPx = fiveInfos[num3].Price;
-                    item.EntrustIndex = num3;
-                    item.EntrustAmount = fiveInfos[num3].Amount;
+                    item.EntrustPx = fiveInfos[level].Price;
+                    item.EntrustIndex = level;
+                    item.EntrustAmount = fiveInfos[level].Amount;
                     if (tag == 1)
                     {
                         if (Database.CurMainMenuID == 0x2b6a)
                         {
                             item.HangFlag = true;
-                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexBuy, num3 + 1);
+                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexBuy, level + 1);
                             if (item.EntrustPx == 0)
                             {
                                 item.HangStr = "";
@@ -824,7 +824,7 @@ namespace H5SDK.Connection
                                 }
                                 else
                                 {
-                                    if (num3 == 0) //仅买一和卖一显示摘
+                                    if (level == 0) //仅买一和卖一显示摘
                                         item.HangStr = "摘";
                                     else         //其余都显示查
                                         item.HangStr = "查";
@@ -834,7 +834,7 @@ namespace H5SDK.Connection
                         else
                         {
                             item.HangFlag = false;
-                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexBuy, num3 + 1);
+                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexBuy, level + 1);
                         }
 
                         values.Add(item);
@@ -844,7 +844,7 @@ namespace H5SDK.Connection
                         if (Database.CurMainMenuID == 0x2b6a)
                         {
                             item.HangFlag = true;
-                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexSell, num3 + 1);
+                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.DelistIndexSell, level + 1);
                             if (item.EntrustPx == 0)
                             {
                                 item.HangStr = "";
@@ -857,7 +857,7 @@ namespace H5SDK.Connection
                                 }
                                 else
                                 {
-                                    if (num3 == 0) //仅买一和卖一显示摘
+                                    if (level == 0) //仅买一和卖一显示摘
                                         item.HangStr = "摘";
                                     else         //其余都显示查
                                         item.HangStr = "查";
@@ -867,7 +867,7 @@ namespace H5SDK.Connection
                         else
                         {
                             item.HangFlag = false;
-                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexSell, num3 + 1);
+                            item.EntrustStr = SdkConnection.Instance.GetIndexText(SdkConnection.Instance.IndexSell, level + 1);
                         }
                         if (reveseSell)
                         {
@@ -949,21 +949,21 @@ namespace H5SDK.Connection
                 }
                 for (int j = 0; j < values.Count; j++)
                 {
-                    TransactionInfo info2 = values[j];
-                    info2.PriceChgFlag = 0;
+                    TransactionInfo info = values[j];
+                    info.PriceChgFlag = 0;
                     if (j > 0)
                     {
                         if (values[j].HqPrice > values[j - 1].HqPrice)
                         {
-                            info2.PriceChgFlag = 1;
+                            info.PriceChgFlag = 1;
                         }
                         else if (values[j].HqPrice < values[j - 1].HqPrice)
                         {
-                            info2.PriceChgFlag = -1;
+                            info.PriceChgFlag = -1;
                         }
                         else
                         {
-                            info2.PriceChgFlag = 0;
+                            info.PriceChgFlag = 0;
                         }
                     }
                 }
